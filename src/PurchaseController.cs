@@ -95,6 +95,11 @@ public partial class PurchaseController : MonoBehaviour
         Billing.DidFinishRequestForBillingProductsEvent -= OnDidFinishProductsRequest;
     }
 
+    private void OnDidFinishProductsRequest(BillingProduct[] _regProductsList, string _error)
+    {
+        Debug.Log(string.Format("Received billing products response. Error = {0}.", _error.GetPrintableString()));
+    }
+
     private void OnDidFinishRestoringPurchases(BillingTransaction[] _transactions, string _error)
     {
         Debug.Log(string.Format("Received restore purchases response. Error = {0}.", _error.GetPrintableString()));
