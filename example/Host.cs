@@ -15,7 +15,7 @@ public static class Host
     static bool ended;
     static Dictionary<FieldInfo, object> start;
 
-    /// <summary>Opens the scene (scene 0 when none is named) with fresh PlayerPrefs, as a new start.</summary>
+    /// <summary>Opens the scene (scene 0 when none is named) with fresh PlayerPrefs, as a new start, and runs its first frame.</summary>
     public static void Open(string scene = null)
     {
         Debug.Flush();
@@ -32,6 +32,8 @@ public static class Host
             field.SetValue(null, value is ICollection && !(value is Array) ? Activator.CreateInstance(value.GetType()) : value);
         ended = false;
         Engine.Boot(Scenes.BuildList, Scenes.Build, scene ?? Scenes.BuildList[0]);
+        // The player sees the scene once its first frame has run.
+        Engine.Frame();
     }
 
     /// <summary>False once the application has closed.</summary>

@@ -70,7 +70,7 @@ public class LevelManager : MonoBehaviour
     void Awake()
     {
         
-        // Subscribed on every Awake and never removed, so each scene load adds another handler.
+        // Subscribed on every Awake and removed in OnDestroy, so only this scene's LevelManager pays.
         ConsoliAds.onRewardedVideoAdCompletedEvent += OnRewardedVideoAdCompleted;
 
         // SessionStatus 1 means a menu picked the level; otherwise the inspector StartLevel and
@@ -407,6 +407,8 @@ public class LevelManager : MonoBehaviour
 
     IEnumerator LevelStart(int levelNo)
     {
+        // The dialogs that offer these loads stop time, and the waits below run on scaled time.
+        Time.timeScale = 1;
         // With ads on, an interstitial shows first and the load waits 8 s; otherwise it waits 4 s.
         if (Preferences.Instance.RemoveAds == 0)
         {
@@ -497,17 +499,35 @@ public class LevelManager : MonoBehaviour
 
     public void OnShowLeaderBoard()
     {
-       
+        if (Application.internetReachability != NetworkReachability.NotReachable)
+        {
+            ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(GameManager.Instance.leaderBoardID);
+        }
     }
 
     public void OnAddScoreToLeaderBorad()
     {
-       
+        if (Application.internetReachability != NetworkReachability.NotReachable && Social.localUser.authenticated)
+        {
+            // Reports the highest unlocked level as the score.
+            Social.ReportScore(Preferences.Instance.Level, GameManager.Instance.leaderBoardID, (bool success) =>
+            {
+                if (!success)
+                {
+                    Debug.Log("Update Score Fail");
+                }
+            });
+        }
     }
 
     void OnRewardedVideoAdCompleted()
     {
+        Preferences.Instance.Coins += 10;
+    }
 
+    void OnDestroy()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= OnRewardedVideoAdCompleted;
     }
 
 }

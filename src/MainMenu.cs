@@ -18,6 +18,8 @@ public class MainMenu : MonoBehaviour
 
     void Start()
     {
+        PlayGamesPlatform.Activate();
+        Social.localUser.Authenticate((bool success) => { });
         Debug.LogError("prefe0" + Preferences.Instance.FirstTime);
 
         // FirstTime works as a tutorial stage counter: 1 asks permission, 2 shows the hand

@@ -93,6 +93,8 @@ public partial class PurchaseController : MonoBehaviour
     {
         // Remove events
         Billing.DidFinishRequestForBillingProductsEvent -= OnDidFinishProductsRequest;
+        Billing.DidFinishProductPurchaseEvent -= OnDidFinishTransaction;
+        Billing.DidFinishRestoringPurchasesEvent -= OnDidFinishRestoringPurchases;
     }
 
     private void OnDidFinishProductsRequest(BillingProduct[] _regProductsList, string _error)

@@ -105,7 +105,9 @@ namespace UnityEngine
 
         public class Image : Behaviour
         {
-            public float fillAmount = 1;
+            float fill = 1;
+            /// <summary>Kept within 0 to 1.</summary>
+            public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
         }
 
         public class Button : Behaviour

@@ -4,7 +4,8 @@ using UnityEngine;
 
 public class ConsoliAds
 {
-    public static ConsoliAds Instance { get; } = new ConsoliAds();
+    static ConsoliAds instance;
+    public static ConsoliAds Instance => instance ??= new ConsoliAds();
     public static event System.Action onRewardedVideoAdCompletedEvent;
 
     public string supportEmail = "support@example.com";

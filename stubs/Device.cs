@@ -132,9 +132,18 @@ namespace UnityEngine
 
     public static class Social
     {
-        public static ISocialPlatform Active { get; set; }
+        /// <summary>The device's own platform until a plug-in is activated: its user is not signed in.</summary>
+        public static ISocialPlatform Active { get; set; } = new Local();
         public static ILocalUser localUser => Active.localUser;
         public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
+    }
+
+    class Local : ISocialPlatform, ILocalUser
+    {
+        public ILocalUser localUser => this;
+        public bool authenticated => false;
+        public void Authenticate(Action<bool> callback) => callback(false);
+        public void ReportScore(long score, string board, Action<bool> callback) => callback(false);
     }
 
     namespace SocialPlatforms

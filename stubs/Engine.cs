@@ -188,7 +188,7 @@ namespace UnityEngine
             return co;
         }
 
-        /// <summary>Scaled time, by name, private methods too.</summary>
+        /// <summary>Scaled time, by name, private methods too; held while time stands still.</summary>
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time });
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
@@ -351,7 +351,7 @@ namespace UnityEngine
             foreach (var inv in invokes.ToList())
             {
                 if (inv.owner.dead) { invokes.Remove(inv); continue; }
-                if (inv.due > Time.time + 1e-6) continue;
+                if (Time.deltaTime == 0 || inv.due > Time.time + 1e-6) continue;
                 if (inv.rate > 0) inv.due += inv.rate; else invokes.Remove(inv);
                 Call(inv.owner, inv.method, null);
             }

@@ -14,7 +14,7 @@ public class LocalNotification
     }
 
     /// <summary>Every notification scheduled so far.</summary>
-    public static readonly List<Entry> Scheduled = new List<Entry>();
+    public static List<Entry> Scheduled = new List<Entry>();
 
     public static void SendRepeatingNotification(int id, long delayMs, long timeoutMs, string title, string message,
         Color32 bgColor, bool sound, bool vibrate, bool lights, string bigIcon, string soundName, string channel,

@@ -8,7 +8,7 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform
     {
-        public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
+        static PlayGamesPlatform instance;
 
         readonly User user = new User();
         readonly Dictionary<string, long> best = new Dictionary<string, long>();
@@ -17,9 +17,9 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Activate()
         {
-            Social.Active = Instance;
+            Social.Active = instance ??= new PlayGamesPlatform();
             Debug.Log("[PlayGames] Activate()");
-            return Instance;
+            return instance;
         }
 
         /// <summary>Keeps the best score a board; fails when not signed in.</summary>

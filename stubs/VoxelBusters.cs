@@ -97,7 +97,8 @@ namespace VoxelBusters.NativePlugins
 
     public static class NPBinding
     {
-        public static Billing Billing { get; } = new Billing();
+        static Billing billing;
+        public static Billing Billing => billing ??= new Billing();
     }
 }
 

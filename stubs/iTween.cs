@@ -9,7 +9,7 @@ public class iTween : MonoBehaviour
     public enum EaseType { linear, easeOutElastic }
     public enum LoopType { none, loop, pingPong }
 
-    static readonly List<iTween> running = new List<iTween>();
+    static List<iTween> running = new List<iTween>();
 
     bool rotate, local, stopped, back;
     float time, elapsed;
