@@ -47,6 +47,8 @@ public class CreatBg : MonoBehaviour {
                 helpPanal.SetActive(true);
                 // Gameplay stays frozen until the help panel is dismissed.
                 Time.timeScale = 0;
+            } else {
+                isOverSCript.IsStart = true;
             }
             GameManager.Instance.isFirstTime = false;
         } else {

@@ -57,11 +57,11 @@ public class TutorialManager : MonoBehaviour
     public void CompleteTutorial()
     {
         Time.timeScale = 1f;
+        currentTutorial.completed = true;
         SetNextTutorial(currentTutorial.order + 1);
     }
     /// <summary>
-    /// This overload also stops the drag and marks the step completed; the no-argument one leaves
-    /// completed unchanged.
+    /// This overload also stops the drag.
     /// </summary>
     public void CompleteTutorial(Drag drag)
     {

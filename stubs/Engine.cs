@@ -351,7 +351,7 @@ namespace UnityEngine
             foreach (var inv in invokes.ToList())
             {
                 if (inv.owner.dead) { invokes.Remove(inv); continue; }
-                if (Time.deltaTime == 0 || inv.due > Time.time + 1e-6) continue;
+                if (Time.timeScale == 0 || inv.due > Time.time + 1e-6) continue;
                 if (inv.rate > 0) inv.due += inv.rate; else invokes.Remove(inv);
                 Call(inv.owner, inv.method, null);
             }

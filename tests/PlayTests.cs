@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Host;
+
+public class PlayTests
+{
+    static T C<T>(string name) => Get(name).GetComponent<T>();
+    static int Score => int.Parse(C<Text>("ScoreText").text);
+    static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
+    /// <summary>Free play from the menu by an install that has seen the tutorial.</summary>
+    static string Play(params string[] lines)
+    {
+        Session.Open("MainMenu");
+        PlayerPrefs.SetInt("IsFirstTime", 1);
+        return Session.Run(new[] { "MainMenu.PlayBtn", "wait 1" }.Concat(lines).ToArray());
+    }
+
+    static string Level(int n, int highest, float seconds)
+    {
+        Session.Open("LevelSelect");
+        Preferences.Instance.Level = highest;
+        return Session.Run("LevelSelect.PlayLevel " + n, "wait " + seconds);
+    }
+
+    [Fact]
+    public void FreePlayScoresSpawnsSegmentsAndChangesSets()
+    {
+        Play("Ballon.LoadStore", "StoreManager.btnSelectedShap 2", "StoreManager.btnSelectedGuard 3", "StoreManager.HomeBtnClick", "MainMenu.PlayBtn", "wait 1");
+        var b = C<CheckBallonCollision>("Ballon");
+        Assert.Equal("Shape2", C<SpriteRenderer>("Ballon").sprite.name);
+        Assert.Equal("Guard3", C<SpriteRenderer>("Guard").sprite.name);
+        Assert.Equal((4f, 4.2f), (b.colliderMain.radius, b.colliderEffector.radius));
+        Assert.InRange(Score, 50, 60);
+        var bg = C<CreatBg>("CreatBg");
+        Session.Run("wait 2.5");
+        Assert.Equal(198, bg.currentLevel.position.y - bg.LastLevel.position.y, 0);
+        Assert.InRange(bg.LastLevel.position.y, -53, -50);
+        Session.Run("wait 5.8");
+        Assert.NotNull((object)bg.LastLevel);
+        Session.Run("wait 0.1");
+        Assert.True(bg.LastLevel == null);
+        var sets = new List<string>();
+        var bgs = new List<string>();
+        for (int i = 0; i < 282; i++)
+        {
+            Session.Run("wait 1");
+            sets.Add(Regex.Replace(bg.currentLevel.name, @"\d", ""));
+            bgs.Add(bg.currentBg.name);
+        }
+        Assert.Equal(new[] { "Default", "Trees", "Shapes", "Fantasy", "Default" }, sets.Where((s, i) => i == 0 || s != sets[i - 1]));
+        Assert.Equal(new[] { "Bg", "Bg1", "Bg2", "Bg3", "Bg4" }, bgs.Distinct());
+        Assert.True(Score > 17000);
+    }
+
+    [Fact]
+    public void ChallengeLevelEndsWithTheWinPanel()
+    {
+        string run = Level(1, 1, 5);
+        Assert.Equal("Level1", Scene);
+        var bg = C<CreatBg>("CreatBg");
+        Assert.StartsWith("Fantasy", bg.currentLevel.name);
+        Assert.DoesNotContain("Complete GamePlay:ChallangeMode", run);
+        run = Session.Run("wait 12");
+        Assert.Contains("[GameAnalytics] Complete GamePlay:ChallangeMode 1", run);
+        Assert.StartsWith("Fantasy", bg.currentLevel.name);
+        run = Session.Run("wait 18");
+        Assert.Contains("ShowInterstitial(4)", run);
+        Assert.Equal(2, Preferences.Instance.Level);
+        Assert.Equal(1, Time.timeScale);
+        float y = Get("WinPanel").transform.localPosition.y;
+        Session.Run("wait 3");
+        Assert.Equal(0, Time.timeScale);
+        Assert.InRange(Get("WinPanel").transform.localPosition.y, -28, y - 50);
+    }
+
+    [Fact]
+    public void GuardKnocksHurdlesAndTakesPickups()
+    {
+        Play();
+        Assert.NotEqual(-8, Get("MovingHurdles").transform.localPosition.x);
+        Assert.NotEqual(0, Get("SpinningHurdles").transform.rotation.eulerAngles.z);
+        Session.Run("drag Guard 3 -2", "collide Guard MovingHurdle", "collide Guard BlastPiece1", "collide Guard CoinsUp",
+            "collide HurdleCollionScript SpinHurdle", "collide DestroyObjectSxriptForAll Hurdle", "trigger DropingScript Ballon", "key Jump");
+        Assert.True((Get("Guard").transform.position - new Vector3(3, -2, 0)).magnitude < 0.001f);
+        Assert.Null(C<ObjectMovingItween>("MovingHurdles"));
+        Assert.Null(C<iTween>("MovingHurdles"));
+        Assert.Equal(1, C<Rigidbody2D>("MovingHurdle").gravityScale);
+        Assert.True(Get("BlastEffect").activeSelf);
+        Assert.Equal(1, C<Rigidbody2D>("SpinHurdle").gravityScale);
+        Assert.Null(Get("Hurdle"));
+        Assert.Null(Get("CoinsUp"));
+        Assert.Equal((10f, 1f), (C<Rigidbody2D>("Rock").velocity.x, C<Rigidbody2D>("Rock").gravityScale));
+        Assert.NotEqual(Vector3.zero, Get("Main Camera").transform.localPosition);
+        Assert.Equal(0, Preferences.Instance.Coins);
+        Session.Run("wait 1");
+        Assert.Equal(1, Preferences.Instance.Coins);
+        Assert.Null(Get("BlastPiece1"));
+        Assert.True(Get("Main Camera").transform.localPosition.magnitude < 0.01f);
+        Session.Run("collide Guard BoostUpSpeed");
+        Assert.Equal((3f, 5), (Time.timeScale, Get("Ballon").layer));
+        Assert.True(Get("BallonBoost").activeSelf && Get("GuardBoost").activeSelf);
+        Session.Run("wait 4.1");
+        Assert.Equal((1f, 11), (Time.timeScale, Get("Ballon").layer));
+        Assert.False(Get("BallonBoost").activeSelf || Get("GuardBoost").activeSelf);
+    }
+
+    [Fact]
+    public void GameOverShowsThePanelThenReturnsToTheMenu()
+    {
+        Play();
+        Preferences.Instance.Coins = 20;
+        Session.Run("collide Ballon Hurdle");
+        int score = Score;
+        Assert.Equal((0.5f, false, false, true), (Time.timeScale, C<SpriteRenderer>("Ballon").enabled, Get("Guard").activeSelf, Get("BallonBurst").activeSelf));
+        Assert.Equal((score.ToString(), "20"), (C<Text>("FinalScore").text, C<Text>("FinalDiamond").text));
+        Session.Run("wait 2.1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Get("GameOver").activeSelf && Get("ContinueBtn").activeSelf && Get("StoreTutorial").activeSelf);
+        string run = Session.Run("Ballon.OnAddScoreToLeaderBorad", "Ballon.OnShowLeaderBoard");
+        Assert.Contains($"ReportScore({score}, leaderboard_best_score) ok", run);
+        Assert.Contains($"ShowLeaderboardUI(leaderboard_best_score) best={score}", run);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Assert.DoesNotContain("PlayGames", Session.Run("Ballon.OnAddScoreToLeaderBorad", "Ballon.OnShowLeaderBoard"));
+        Session.Run("wait 8.5");
+        Assert.Equal("FreeMode", Scene);
+        Session.Run("wait 0.5");
+        Assert.Equal("MainMenu", Scene);
+
+        Play("collide Ballon Hurdle", "Ballon.Restart");
+        Assert.Equal(("FreeMode", 1f, false), (Scene, Time.timeScale, Get("GameOver").activeSelf));
+        Session.Run("Ballon.HomeBtn");
+        Assert.Equal("MainMenu", Scene);
+        Session.Run("MainMenu.PlayBtn", "Ballon.LoadStore");
+        Assert.Equal("Store", Scene);
+    }
+
+    [Fact]
+    public void ReviveBringsTheBalloonBack()
+    {
+        Play("collide Ballon Hurdle", "wait 3", "Ballon.ShowREwardVideo");
+        Assert.False(Get("GameOver").activeSelf || Get("ReviveCollider").activeSelf || Get("ContinueBtn").activeSelf);
+        Assert.True(Get("Guard").activeSelf && C<SpriteRenderer>("Ballon").enabled && C<CircleCollider2D>("Ballon").enabled);
+        int score = Score;
+        Session.Run("wait 1");
+        Assert.Equal(score + 60, Score);
+    }
+
+    [Fact]
+    public void TutorialRunsOnTheFirstEntryOfAnInstall()
+    {
+        Session.Open("MainMenu", "MainMenu.PlayBtn", "wait 1");
+        Assert.True(Get("HelpPanel").activeSelf && Get("TutorialManager").activeSelf);
+        Assert.Equal(0.1f, Time.timeScale);
+        Session.Run("CreatBg.DisableHelp HelpPanel", "drag Guard 5 0 2.5");
+        Assert.False(Get("HelpPanel").activeSelf);
+        Assert.Equal(("Knock the hurdles away", 0.1f), (C<Text>("ExpText").text, Time.timeScale));
+        Session.Run("collide Guard Hurdle", "collide Guard SpinHurdle");
+        Assert.Equal("Knock the hurdles away", C<Text>("ExpText").text);
+        Session.Run("collide Guard MovingHurdle", "wait 0.5");
+        Assert.Equal(("You are now good to go!", 0.4f, 0), (C<Text>("ExpText").text, Time.timeScale, Score));
+        Session.Run("wait 1");
+        int score = Score;
+        Session.Run("wait 1");
+        Assert.Equal((1f, score + 60), (Time.timeScale, Score));
+    }
+
+    [Fact]
+    public void NoSegmentRepeatsWithinThreePicks()
+    {
+        Session.Open("FreeMode", "wait 0.1");
+        for (int w = 0; w < 20; w++)
+        {
+            var picks = Regex.Matches(Session.Run(Enumerable.Repeat("CreatBg.randomdistinctValues", 7).ToArray()), @"randomVal(\d)")
+                .Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(7, picks.Count);
+            for (int i = 1; i < 7; i++) Assert.DoesNotContain(picks[i], picks.Skip(i - 2 < 0 ? 0 : i - 2).Take(i < 2 ? 1 : 2));
+        }
+    }
+
+    [Fact]
+    public void DragStaysInsideThePlayfield()
+    {
+        Play("drag Guard 40 40");
+        Assert.Equal(new Vector3(14.5f, 27, 0), Get("Guard").transform.position);
+        Session.Run("drag Guard -40 -40");
+        Assert.Equal(new Vector3(-14.5f, -16.41f, 0), Get("Guard").transform.position);
+    }
+
+    [Fact]
+    public void OnlyTheHighestLevelUnlocksAndNeverPast11()
+    {
+        Level(10, 10, 38);
+        Assert.Equal(("Level10", 11), (Scene, Preferences.Instance.Level));
+        Level(2, 5, 38);
+        Assert.Equal(("Level2", 5), (Scene, Preferences.Instance.Level));
+    }
+
+    [Fact]
+    public void ReviveStopsTheReturnToTheMenuEvenAfterASecondLoss()
+    {
+        Play("collide Ballon Hurdle", "wait 3", "Ballon.ShowREwardVideo", "collide Ballon SpinHurdle", "wait 12");
+        Assert.Equal("FreeMode", Scene);
+        Assert.True(C<Image>("CountRing").fillAmount >= 1 && Get("GameOver").activeSelf);
+    }
+}
