@@ -84,12 +84,16 @@ public class PlayTests
         Play();
         Assert.NotEqual(-8, Get("MovingHurdles").transform.localPosition.x);
         Assert.NotEqual(0, Get("SpinningHurdles").transform.rotation.eulerAngles.z);
-        Session.Run("drag Guard 3 -2", "collide Guard MovingHurdle", "collide Guard BlastPiece1", "collide Guard CoinsUp",
-            "collide HurdleCollionScript SpinHurdle", "collide DestroyObjectSxriptForAll Hurdle", "trigger DropingScript Ballon", "key Jump");
+        Session.Run("drag Guard 3 -2");
         Assert.True((Get("Guard").transform.position - new Vector3(3, -2, 0)).magnitude < 0.001f);
+        // The guard moves one unit in the frame before it hits.
+        Get("Guard").transform.position = new Vector3(4, -2, 0);
+        Session.Run("wait 0.01", "collide Guard MovingHurdle", "collide Guard BlastPiece1", "collide Guard CoinsUp",
+            "collide HurdleCollionScript SpinHurdle", "collide DestroyObjectSxriptForAll Hurdle", "trigger DropingScript Ballon", "key Jump");
         Assert.Null(C<ObjectMovingItween>("MovingHurdles"));
         Assert.Null(C<iTween>("MovingHurdles"));
         Assert.Equal(1, C<Rigidbody2D>("MovingHurdle").gravityScale);
+        Assert.Equal(30, C<Rigidbody2D>("MovingHurdle").velocity.x, 0.01);
         Assert.True(Get("BlastEffect").activeSelf);
         Assert.Equal(1, C<Rigidbody2D>("SpinHurdle").gravityScale);
         Assert.Null(Get("Hurdle"));
