@@ -231,6 +231,7 @@ namespace UnityEngine
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;
+        internal double until;
         internal bool done;
     }
 
@@ -306,9 +307,10 @@ namespace UnityEngine
         /// <summary>Objects made inside the action are prefabs: outside the scene, until Instantiate copies them in.</summary>
         public static GameObject Prefab(Func<GameObject> make)
         {
+            bool was = building;
             building = false;
             prefabs = true;
-            try { return make(); } finally { prefabs = false; building = true; }
+            try { return make(); } finally { prefabs = false; building = was; }
         }
 
         internal static IEnumerable<GameObject> Active() => objects.Where(g => !g.dead && g.activeInHierarchy).ToList();
@@ -461,16 +463,13 @@ namespace UnityEngine
             return co.wait switch
             {
                 null => FrameCount > co.frame,
-                WaitForSeconds => Time.time + 1e-6 >= WaitUntil(co),
-                WaitForSecondsRealtime => Time.realtimeSinceStartup + 1e-6 >= WaitUntil(co),
+                WaitForSeconds => Time.time + 1e-6 >= co.until,
+                WaitForSecondsRealtime => Time.realtimeSinceStartup + 1e-6 >= co.until,
                 AsyncOperation op => op.isDone,
                 Coroutine inner => inner.done,
                 _ => FrameCount > co.frame,
             };
         }
-
-        static Dictionary<Coroutine, double> until = new Dictionary<Coroutine, double>();
-        static double WaitUntil(Coroutine co) => until.TryGetValue(co, out var u) ? u : 0;
 
         /// <summary>Runs a coroutine to its next yield.</summary>
         internal static void Step(Coroutine co)
@@ -491,13 +490,12 @@ namespace UnityEngine
                 co.wait = e.Current;
                 co.frame = FrameCount;
                 if (e.Current is IEnumerator nested) { co.stack.Push(nested); continue; }
-                if (e.Current is WaitForSeconds w) until[co] = Time.time + w.seconds;
-                if (e.Current is WaitForSecondsRealtime r) until[co] = Time.realtimeSinceStartup + r.seconds;
+                if (e.Current is WaitForSeconds w) co.until = Time.time + w.seconds;
+                if (e.Current is WaitForSecondsRealtime r) co.until = Time.realtimeSinceStartup + r.seconds;
                 return;
             }
             co.done = true;
             routines.Remove(co);
-            until.Remove(co);
         }
     }
 }
