@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -12,11 +13,12 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    static bool ended;
+    static bool ended, built;
     static Dictionary<FieldInfo, object> start;
 
-    /// <summary>Opens the scene (scene 0 when none is named) with fresh PlayerPrefs, as a new start, and runs its first frame.</summary>
-    public static void Open(string scene = null)
+    /// <summary>Opens the scene (scene 0 when none is named) as a new start, with the PlayerPrefs saved in the file when
+    /// one is named and there, else fresh ones, and runs its first frame.</summary>
+    public static void Open(string scene = null, string saved = null)
     {
         Debug.Flush();
         if (start == null)
@@ -30,11 +32,23 @@ public static class Host
         // Every static goes back to its value at the first start; collections start empty.
         foreach (var (field, value) in start)
             field.SetValue(null, value is ICollection && !(value is Array) ? Activator.CreateInstance(value.GetType()) : value);
+        if (saved != null && File.Exists(saved))
+            foreach (var pref in File.ReadAllLines(saved).Select(l => l.Split(' ')))
+                PlayerPrefs.SetInt(pref[0], int.Parse(pref[1]));
         ended = false;
-        Engine.Boot(Scenes.BuildList, Scenes.Build, scene ?? Scenes.BuildList[0]);
-        // The player sees the scene once its first frame has run.
-        Engine.Frame();
+        Engine.Boot(Scenes.BuildList, name => { Scenes.Build(name); built = true; }, scene ?? Scenes.BuildList[0]);
+        Seen();
     }
+
+    /// <summary>The player sees a scene once its first frame has run, so a scene just built gets that frame first.</summary>
+    static void Seen()
+    {
+        if (built) Engine.Frame();
+        built = false;
+    }
+
+    /// <summary>Writes the PlayerPrefs to the file, a "key value" line each, as the device keeps them.</summary>
+    public static void Save(string saved) => File.WriteAllLines(saved, PlayerPrefs.All.Select(p => p.Key + " " + p.Value));
 
     /// <summary>False once the application has closed.</summary>
     public static bool Running => !ended;
@@ -47,6 +61,7 @@ public static class Host
     {
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || ended) return;
+        Seen();
         try
         {
             switch (w[0])
@@ -116,13 +131,17 @@ public static class Host
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException($"no active object named {name}");
 
-    /// <summary>A button whose OnClick calls the method on the object: an int, a string, an object's name, or nothing.</summary>
+    /// <summary>A button whose OnClick calls the method on the object: an int, a string, an object's name, or nothing.
+    /// Where the scene has that button, a hidden or not interactable one refuses the tap.</summary>
     static void Tap(string call, string arg)
     {
         int dot = call.LastIndexOf('.');
         if (dot < 0) throw new ArgumentException($"unknown command {call}");
         var target = Find(call.Substring(0, dot));
         string method = call.Substring(dot + 1);
+        // A tap reaches the method through the scene's button for the call, where it has one.
+        if (Scenes.OnClick.TryGetValue(arg == null ? call : call + " " + arg, out var button) && !(button.gameObject.activeInHierarchy && button.interactable))
+            throw new ArgumentException($"tap refused: {button.gameObject.name} is hidden or not interactable");
         foreach (var script in target.GetComponents<MonoBehaviour>())
         {
             var m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));

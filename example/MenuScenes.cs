@@ -30,6 +30,7 @@ public static partial class Scenes
             var button = Btn("Level" + i + "Btn");
             Label("Level" + i + "Number", button, "" + i);
             select.LevelButtons.Add(button.GetComponent<Button>());
+            OnClick["LevelSelect.PlayLevel " + i] = button.GetComponent<Button>();
         }
         select.Load_Screen = Panel("LoadingScreen");
         select.FillBar = Add<Slider>("FillBar", select.Load_Screen);
@@ -39,18 +40,20 @@ public static partial class Scenes
     {
         var store = Add<StoreManager>("StoreManager");
         store.Coins = Label("Coins");
-        GameObject[] Items(string kind, bool locks) => Enumerable.Range(1, 4).Select(i =>
+        // Locks, or select buttons for the select call.
+        GameObject[] Items(string kind, string select) => Enumerable.Range(1, 4).Select(i =>
         {
-            if (locks) return Panel(kind + i + "Lock", null, true);
+            if (select == null) return Panel(kind + i + "Lock", null, true);
             var button = Btn(kind + i);
             button.GetComponent<Button>().interactable = false;
+            OnClick["StoreManager." + select + " " + i] = button.GetComponent<Button>();
             Panel(kind + i + "Light", button, i == 1);
             return button;
         }).ToArray();
-        store.Shapes = Items("Shape", true);
-        store.ShapeON = Items("Shape", false);
-        store.Guards = Items("Guard", true);
-        store.GuardON = Items("Guard", false);
+        store.Shapes = Items("Shape", null);
+        store.ShapeON = Items("Shape", "btnSelectedShap");
+        store.Guards = Items("Guard", null);
+        store.GuardON = Items("Guard", "btnSelectedGuard");
         store.videoBtn = Btn("videoBtn", null, false);
         store.tutorialPanal = Panel("tutorialPanal");
         store.tutorialPanal2 = Panel("tutorialPanal2");

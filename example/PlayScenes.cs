@@ -66,8 +66,9 @@ public static partial class Scenes
         bg.LevelsTree = Set("Trees");
         bg.LevelsShapes = Set("Shapes");
         bg.LevelsFantasy = Set("Fantasy");
-        bg.bgs = new GameObject[5];
-        for (int i = 0; i < 5; i++) { int k = i; bg.bgs[k] = Engine.Prefab(() => Background("Bg" + k)); }
+        // BgCount is raised before each use, from 1 to 5 once the cycle repeats.
+        bg.bgs = new GameObject[6];
+        for (int i = 0; i < 6; i++) { int k = i; bg.bgs[k] = Engine.Prefab(() => Background("Bg" + k)); }
         // At 15 units a second the first segment passes -50 after about 3.3 s.
         bg.currentLevel = Segment("Segment").transform;
         bg.currentBg = Background("Bg").transform;

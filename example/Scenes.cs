@@ -1,6 +1,7 @@
 // The scenes, built as their scene files would hold them: the objects and fields that their
 // scripts read, named as the scripts look them up, each script's object named after the script.
 // Art is a blank placeholder.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,8 +14,12 @@ public static partial class Scenes
         "Level8", "Level9", "Level10", "Store", "Loading", "ModeSelection", "BusSelection", "BusLevel",
     };
 
+    /// <summary>The scene's buttons by the call their OnClick makes, such as "LevelSelect.PlayLevel 3".</summary>
+    public static readonly Dictionary<string, Button> OnClick = new Dictionary<string, Button>();
+
     public static void Build(string name)
     {
+        OnClick.Clear();
         switch (name)
         {
             case "MainMenu": BuildMainMenu(); break;

@@ -33,6 +33,7 @@ public class CreatBg : MonoBehaviour {
     /// </summary>
     private int[] check = new int[1000];
     private int n = 2;
+    private bool isWin;
 
     void Awake() {
         isOverSCript = FindObjectOfType<CheckBallonCollision>();
@@ -104,12 +105,12 @@ public class CreatBg : MonoBehaviour {
                 Destroy(LastLevel.gameObject);
             }
         }
-        // At count 28 the background index restarts, and at 30 count wraps to 1, so the
-        // segment-set cycle repeats.
+        // At count 28 the background index restarts, and after the spawn at 28 count wraps to 1,
+        // so the segment-set cycle repeats.
         if (count == 28) {
             BgCount = 0;
         }
-        if (count == 30) {
+        if (count == 29) {
             count = 1;
         }
     }
@@ -131,11 +132,13 @@ public class CreatBg : MonoBehaviour {
         if (count < 5) {
             if (count == 4) {
                 // In challenge mode reaching count 4 ends the level instead of spawning more.
-                // Update keeps calling this while count stays 4, so the coroutine may start more
-                // than once.
+                // Update keeps calling this while count stays 4, so the win starts only once.
                 if (GameManager.Instance.CurrentLevel > 0 && !GameManager.Instance.IsFreeMode) { 
-                    StartCoroutine(waitForWin());
-                    Debug.LogError("Here Challange 1");
+                    if (!isWin) {
+                        isWin = true;
+                        StartCoroutine(waitForWin());
+                        Debug.LogError("Here Challange 1");
+                    }
                 } else {
                     Instasiatelevel(Levels, true);
                 }
@@ -213,20 +216,19 @@ public class CreatBg : MonoBehaviour {
     /// spawns. Example: after 2 and 5, a roll of 2 or 5 is redrawn.
     /// </summary>
     public void randomdistinctValues() {
-        while (check[n] == check[n - 1] || check[n] == check[n - 2]) {
+        do {
             check[n] = UnityEngine.Random.Range(0, 6);
-        }
+        } while (check[n] == check[n - 1] || check[n] == check[n - 2]);
         randomVal = check[n];
         Debug.Log("randomVal" + randomVal);
         Debug.Log("UpdatedCheckArrayValue: " + check[n] + " At Index: " + n);
         n++;
-        // After seven picks the window restarts at index 2 with fresh seeds, so the no-repeat rule
-        // is not held across the reset.
+        // After seven picks the window restarts at index 2 and carries the last two picks, so the
+        // no-repeat rule holds across the reset.
         if (n == 9) {
             n = 2;
-            check[n] = UnityEngine.Random.Range(0, 6);
-            check[n - 1] = UnityEngine.Random.Range(0, 6);
-            check[n - 2] = UnityEngine.Random.Range(0, 6);
+            check[n - 1] = check[8];
+            check[n - 2] = check[7];
         }
     }
 }

@@ -69,7 +69,8 @@ public class LevelManager : MonoBehaviour
 
     void Awake()
     {
-        
+        PlayGamesPlatform.Activate();
+        Social.localUser.Authenticate((bool success) => { });
         // Subscribed on every Awake and removed in OnDestroy, so only this scene's LevelManager pays.
         ConsoliAds.onRewardedVideoAdCompletedEvent += OnRewardedVideoAdCompleted;
 

@@ -20,10 +20,12 @@ public class ModeSelection : MonoBehaviour
 
     public void OnModeFreeClick()
     {
+        GameManager.Instance.IsFreeMode = true;
         SceneManager.LoadScene("FreeMode");
     }
     public void OnModeChallangeClick()
     {
+        GameManager.Instance.IsFreeMode = false;
         SceneManager.LoadScene("LevelSelect");
     }
 }

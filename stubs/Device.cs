@@ -60,12 +60,14 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(int index) => Engine.RequestAsync(index >= 0 && index < Engine.buildList.Length ? Engine.buildList[index] : "#" + index);
     }
 
-    /// <summary>Saved ints, in memory; a fresh start clears them.</summary>
+    /// <summary>Saved ints, in memory; a fresh start clears them, and the host keeps them in a file between starts.</summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, int> ints = new Dictionary<string, int>();
         public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => ints[key] = value;
+        /// <summary>Every saved int, for the host to write out.</summary>
+        public static IReadOnlyDictionary<string, int> All => ints;
     }
 
     public static class Debug

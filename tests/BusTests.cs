@@ -1,4 +1,3 @@
-using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,12 +7,6 @@ public class BusTests
 {
     static string Text(string name) => Host.Get(name).GetComponent<Text>().text;
     static bool On(string name) => Host.Get(name).activeSelf;
-    // The game comes to the bus level from the menu, which signs in.
-    static void SignIn()
-    {
-        PlayGamesPlatform.Activate();
-        Social.localUser.Authenticate(_ => { });
-    }
     static string Scene => SceneManager.GetActiveScene().name;
 
     [Fact]
@@ -80,7 +73,6 @@ public class BusTests
     public void BusLevelCompletesReportsAndGoesOn()
     {
         Session.Open("BusLevel", "wait 0.1", "LevelManager.HideInstruction");
-        SignIn();
         LevelManager.Instance.Objectives = 0;
         var log = Session.Run("LevelManager.OnLevelCheck", "wait 2.1");
         Assert.Equal("LevelComplete", LevelManager.Instance.SFX_Elements.FXAudioSource.played.name);
@@ -97,7 +89,6 @@ public class BusTests
         Assert.True(On("LoadingScreen") && Host.Get("FillBar").GetComponent<Slider>().value > 0.7f);
         Session.Run("wait 0.3");
         Assert.True(On("Level2") && !On("Level1") && !On("Timer") && !On("LoadingScreen"));
-        SignIn();
         LevelManager.Instance.Objectives = 0;
         Session.Run("LevelManager.HideInstruction", "LevelManager.OnLevelCheck", "wait 2.1");
         Assert.True(On("GameComplete") && !On("Next_Btn"));
@@ -144,8 +135,10 @@ public class BusTests
     {
         Session.Open("Loading", "TaptoPlayScript.LoadMenuScene");
         Assert.Equal("MainMenu", Scene);
-        Session.Open("ModeSelection", "ModeSelection.OnModeFreeClick");
-        Assert.Equal("FreeMode", Scene);
+        Session.Open("ModeSelection");
+        PlayerPrefs.SetInt("IsFirstTime", 1);
+        Assert.Contains("Start GamePlay:FreeMode", Session.Run("ModeSelection.OnModeFreeClick", "wait 4"));
+        Assert.Equal(("FreeMode", 3), (Scene, Host.Get("CreatBg").GetComponent<CreatBg>().count));
         Session.Open("ModeSelection", "ModeSelection.OnModeChallangeClick");
         Assert.Equal("LevelSelect", Scene);
     }

@@ -110,7 +110,10 @@ public class MenuTests
         Assert.False(Enabled("Level2Btn") || On("Level2Number"));
         Assert.Contains("ShowInterstitial(2)", Session.Run("key Escape", "wait 0.1"));
         Assert.Equal("LevelSelect", Scene);
-        Session.Run("LevelSelect.PlayLevel 10");
+        Assert.Contains("tap refused: Level10Btn", Session.Run("LevelSelect.PlayLevel 10"));
+        Assert.False(On("LoadingScreen"));
+        Prefs.Level = 10;
+        Session.Run("key Escape", "LevelSelect.PlayLevel 10");
         Assert.True(On("LoadingScreen"));
         Session.Run("wait 0.5");
         Assert.Equal("Level10", Scene);
@@ -124,6 +127,8 @@ public class MenuTests
     {
         Session.Open("MainMenu", "wait 0.1", "MainMenu.OnStoreBtnClick", "wait 0.1", "StoreManager.btnShap 2", "StoreManager.btnGuard 2");
         Assert.True(On("videoBtn") && On("Shape2Lock") && On("Guard2Lock"));
+        Assert.Contains("tap refused: Shape3", Session.Run("StoreManager.btnSelectedShap 3"));
+        Assert.Equal(1, GameManager.Instance.selectedShape);
         Assert.Contains("LoadRewarded(7)", Session.Run("StoreManager.ShowREwardVideo"));
         Assert.Equal("10", Host.Get("Coins").GetComponent<Text>().text);
         Session.Run(Enumerable.Repeat("StoreManager.ShowREwardVideo", 17).ToArray());

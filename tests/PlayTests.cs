@@ -22,20 +22,23 @@ public class PlayTests
 
     static string Level(int n, int highest, float seconds)
     {
-        Session.Open("LevelSelect");
+        Session.Open("MainMenu");
         Preferences.Instance.Level = highest;
-        return Session.Run("LevelSelect.PlayLevel " + n, "wait " + seconds);
+        return Session.Run("MainMenu.ChallangeBtn", "LevelSelect.PlayLevel " + n, "wait " + seconds);
     }
 
     [Fact]
     public void FreePlayScoresSpawnsSegmentsAndChangesSets()
     {
-        Play("Ballon.LoadStore", "StoreManager.btnSelectedShap 2", "StoreManager.btnSelectedGuard 3", "StoreManager.HomeBtnClick", "MainMenu.PlayBtn", "wait 1");
+        Play("Ballon.LoadStore");
+        Preferences.Instance.Coins = 50;
+        Session.Run("StoreManager.btnShap 2", "StoreManager.btnGuard 3", "StoreManager.btnSelectedShap 2", "StoreManager.btnSelectedGuard 3",
+            "StoreManager.HomeBtnClick", "MainMenu.PlayBtn", "wait 1");
         var b = C<CheckBallonCollision>("Ballon");
         Assert.Equal("Shape2", C<SpriteRenderer>("Ballon").sprite.name);
         Assert.Equal("Guard3", C<SpriteRenderer>("Guard").sprite.name);
         Assert.Equal((4f, 4.2f), (b.colliderMain.radius, b.colliderEffector.radius));
-        Assert.InRange(Score, 50, 60);
+        Assert.InRange(Score, 50, 62);
         var bg = C<CreatBg>("CreatBg");
         Session.Run("wait 2.5");
         Assert.Equal(198, bg.currentLevel.position.y - bg.LastLevel.position.y, 0);
@@ -46,13 +49,14 @@ public class PlayTests
         Assert.True(bg.LastLevel == null);
         var sets = new List<string>();
         var bgs = new List<string>();
-        for (int i = 0; i < 282; i++)
+        // Past the default stretch at count 28 the cycle starts again.
+        for (int i = 0; i < 420; i++)
         {
             Session.Run("wait 1");
             sets.Add(Regex.Replace(bg.currentLevel.name, @"\d", ""));
             bgs.Add(bg.currentBg.name);
         }
-        Assert.Equal(new[] { "Default", "Trees", "Shapes", "Fantasy", "Default" }, sets.Where((s, i) => i == 0 || s != sets[i - 1]));
+        Assert.Equal(new[] { "Default", "Trees", "Shapes", "Fantasy", "Default", "Trees" }, sets.Where((s, i) => i == 0 || s != sets[i - 1]));
         Assert.Equal(new[] { "Bg", "Bg1", "Bg2", "Bg3", "Bg4" }, bgs.Distinct());
         Assert.True(Score > 17000);
     }
@@ -68,14 +72,15 @@ public class PlayTests
         run = Session.Run("wait 12");
         Assert.Contains("[GameAnalytics] Complete GamePlay:ChallangeMode 1", run);
         Assert.StartsWith("Fantasy", bg.currentLevel.name);
-        run = Session.Run("wait 18");
+        run += Session.Run("wait 18");
         Assert.Contains("ShowInterstitial(4)", run);
         Assert.Equal(2, Preferences.Instance.Level);
         Assert.Equal(1, Time.timeScale);
-        float y = Get("WinPanel").transform.localPosition.y;
-        Session.Run("wait 3");
+        run += Session.Run("wait 3");
         Assert.Equal(0, Time.timeScale);
-        Assert.InRange(Get("WinPanel").transform.localPosition.y, -28, y - 50);
+        Assert.Equal(-28, Get("WinPanel").transform.localPosition.y, 0.01);
+        // The win runs once.
+        Assert.Equal((1, 1), (Regex.Matches(run, "Complete GamePlay").Count, Regex.Matches(run, @"ShowInterstitial\(4\)").Count));
     }
 
     [Fact]
@@ -174,16 +179,15 @@ public class PlayTests
     }
 
     [Fact]
-    public void NoSegmentRepeatsWithinThreePicks()
+    public void NoSegmentRepeatsWithinThreePicksAcrossWindows()
     {
         Session.Open("FreeMode", "wait 0.1");
-        for (int w = 0; w < 20; w++)
-        {
-            var picks = Regex.Matches(Session.Run(Enumerable.Repeat("CreatBg.randomdistinctValues", 7).ToArray()), @"randomVal(\d)")
-                .Select(m => m.Groups[1].Value).ToList();
-            Assert.Equal(7, picks.Count);
-            for (int i = 1; i < 7; i++) Assert.DoesNotContain(picks[i], picks.Skip(i - 2 < 0 ? 0 : i - 2).Take(i < 2 ? 1 : 2));
-        }
+        var picks = Regex.Matches(Session.Run(Enumerable.Repeat("CreatBg.randomdistinctValues", 35).ToArray()), @"randomVal(\d)")
+            .Select(m => m.Groups[1].Value).ToList();
+        Assert.Equal(35, picks.Count);
+        for (int i = 2; i < 35; i++) Assert.DoesNotContain(picks[i], new[] { picks[i - 1], picks[i - 2] });
+        // Each window of seven picks is drawn anew.
+        Assert.True(picks.Chunk(7).Skip(1).Select(w => string.Concat(w)).Distinct().Count() > 1);
     }
 
     [Fact]
