@@ -74,7 +74,10 @@ public static class Host
                     break;
                 case "key":
                     Input.down.Add(w[1]);
+                    Input.pressed.Add(w[1]);
                     Engine.Frame();
+                    Input.pressed.Clear();
+                    if (w.Length > 2) Frames(Number(w[2]));
                     Input.down.Clear();
                     break;
                 case "pause":

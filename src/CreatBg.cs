@@ -53,7 +53,10 @@ public class CreatBg : MonoBehaviour {
             }
             GameManager.Instance.isFirstTime = false;
         } else {
-            GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "GamePlay", "ChallangeMode", Current);
+            if (GameManager.Instance.IsFreeMode)
+                GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "GamePlay", "FreeMode");
+            else
+                GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "GamePlay", "ChallangeMode", Current);
             if (tutrialManager != null)
                 tutrialManager.SetActive(false);
             Time.timeScale = 1;

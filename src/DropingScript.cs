@@ -14,7 +14,7 @@ public class DropingScript : MonoBehaviour {
             rock.AddForce(Vector3.right * 10f, ForceMode2D.Impulse);
         }
         rock.gameObject.GetComponent<Rigidbody2D>().gravityScale = 1f;
-        // The body is removed after 7 seconds.
-        DestroyObject(rock, 7);
+        // The rock is removed after 7 seconds.
+        DestroyObject(rock.gameObject, 7);
     }
 }

@@ -32,9 +32,9 @@ public class LevelSelect : MonoBehaviour
 
     void Update()
     {
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
-            Application.LoadLevel(1);
+            Application.LoadLevel(0);
         }
         if (async != null)
         {

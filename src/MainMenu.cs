@@ -94,7 +94,7 @@ public class MainMenu : MonoBehaviour
         }
 
         //exit game 
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
             Application.Quit();
         }

@@ -76,6 +76,7 @@ public class TutorialManager : MonoBehaviour
         // if player has done all tutorials, finish.
         if (currentOrder > tutorials.Count - 1)
         {
+            currentTutorial = null;
             CompleteAllTutorials();
             return;
         }

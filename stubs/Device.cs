@@ -29,10 +29,11 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>Set by the host: the pointer in screen pixels, and the keys and buttons down this frame.</summary>
+        /// <summary>Set by the host: the pointer in screen pixels, the keys and buttons down this frame, and those pressed in it.</summary>
         public static Vector3 mousePosition { get; set; }
-        public static HashSet<string> down = new HashSet<string>();
+        public static HashSet<string> down = new HashSet<string>(), pressed = new HashSet<string>();
         public static bool GetKey(KeyCode key) => down.Contains(key.ToString());
+        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key.ToString());
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
         public static float GetAxis(string axisName) => 0;
     }

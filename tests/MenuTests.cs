@@ -108,12 +108,13 @@ public class MenuTests
         Session.Open("LevelSelect", "wait 0.1");
         Assert.True(Enabled("Level1Btn") && On("Level1Number"));
         Assert.False(Enabled("Level2Btn") || On("Level2Number"));
-        Assert.Contains("ShowInterstitial(2)", Session.Run("key Escape", "wait 0.1"));
-        Assert.Equal("LevelSelect", Scene);
         Assert.Contains("tap refused: Level10Btn", Session.Run("LevelSelect.PlayLevel 10"));
         Assert.False(On("LoadingScreen"));
+        // The back button, held, goes to the menu once and does not quit there.
+        Assert.DoesNotContain("Quit", Session.Run("key Escape 0.5"));
+        Assert.Equal("MainMenu", Scene);
         Prefs.Level = 10;
-        Session.Run("key Escape", "LevelSelect.PlayLevel 10");
+        Session.Run("MainMenu.ChallangeBtn", "LevelSelect.PlayLevel 10");
         Assert.True(On("LoadingScreen"));
         Session.Run("wait 0.5");
         Assert.Equal("Level10", Scene);

@@ -104,6 +104,7 @@ public class PlayTests
         Assert.Null(Get("Hurdle"));
         Assert.Null(Get("CoinsUp"));
         Assert.Equal((10f, 1f), (C<Rigidbody2D>("Rock").velocity.x, C<Rigidbody2D>("Rock").gravityScale));
+        var rock = Get("Rock");
         Assert.NotEqual(Vector3.zero, Get("Main Camera").transform.localPosition);
         Assert.Equal(0, Preferences.Instance.Coins);
         Session.Run("wait 1");
@@ -113,7 +114,10 @@ public class PlayTests
         Session.Run("collide Guard BoostUpSpeed");
         Assert.Equal((3f, 5), (Time.timeScale, Get("Ballon").layer));
         Assert.True(Get("BallonBoost").activeSelf && Get("GuardBoost").activeSelf);
-        Session.Run("wait 4.1");
+        Session.Run("wait 2");
+        // Seven seconds after the drop the rock is gone, before its segment.
+        Assert.True(rock == null && Get("Segment") != null);
+        Session.Run("wait 2.1");
         Assert.Equal((1f, 11), (Time.timeScale, Get("Ballon").layer));
         Assert.False(Get("BallonBoost").activeSelf || Get("GuardBoost").activeSelf);
     }
