@@ -18,7 +18,7 @@ public class CheckBallonCollision : MonoBehaviour
     public Text finalDiamand;
 
     public Text scoreText;
-    int coins = 0;
+    int score = 0;
     public bool isOver = false;
     public GameObject guard;
     public GameObject ballonAnim;
@@ -141,9 +141,9 @@ public class CheckBallonCollision : MonoBehaviour
             Shaker.Instance.StartShake();
             isOver = true;
             Debug.Log("Game End");
-            // The shown "final score" is the per-frame counter coins, not the saved coin balance,
-            // which goes into finalDiamand.
-            finalScore.text = coins.ToString();
+            // The final score is this run's per-frame score; the saved coin balance goes into
+            // finalDiamand.
+            finalScore.text = score.ToString();
             finalDiamand.text = Preferences.Instance.Coins.ToString();
             guard.SetActive(false);
             this.transform.GetComponent<SpriteRenderer>().enabled = false;
@@ -205,8 +205,8 @@ public class CheckBallonCollision : MonoBehaviour
         {
             if (isOver == false)
             {
-                coins++;
-                scoreText.text = coins.ToString();
+                score++;
+                scoreText.text = score.ToString();
                 DiamondText.text = Preferences.Instance.Coins.ToString();
             }
            
@@ -326,8 +326,8 @@ public class CheckBallonCollision : MonoBehaviour
         {
             if (Social.localUser.authenticated)
             {
-                // Reports coins, the per-frame score of this run, not the saved coin balance.
-                Social.ReportScore(coins, GameManager.Instance.leaderBoardID, (bool success) =>
+                // Reports the per-frame score of this run, not the saved coin balance.
+                Social.ReportScore(score, GameManager.Instance.leaderBoardID, (bool success) =>
                 {
                     if (success)
                     {
