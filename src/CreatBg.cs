@@ -26,17 +26,17 @@ public class CreatBg : MonoBehaviour {
     public GameObject tutorialText;
     private int Current;
     public GameObject tutrialManager;
-    private CheckBallonCollision isOverSCript;
+    private CheckBallonCollision collisionScript;
     private int randomVal = 1;
     /// <summary>
-    /// Rolling window of recent segment picks; only indices 0 to 9 are ever used.
+    /// Rolling window of recent segment picks; only indices 0 to 8 are ever used.
     /// </summary>
     private int[] check = new int[1000];
     private int n = 2;
     private bool isWin;
 
     void Awake() {
-        isOverSCript = FindObjectOfType<CheckBallonCollision>();
+        collisionScript = FindObjectOfType<CheckBallonCollision>();
         Current = GameManager.Instance.CurrentLevel;
         // The tutorial and paused time only happen once per install, on the first free-mode entry
         // of the session.
@@ -49,7 +49,7 @@ public class CreatBg : MonoBehaviour {
                 // Gameplay stays frozen until the help panel is dismissed.
                 Time.timeScale = 0;
             } else {
-                isOverSCript.IsStart = true;
+                collisionScript.IsStart = true;
             }
             GameManager.Instance.isFirstTime = false;
         } else {
@@ -61,7 +61,7 @@ public class CreatBg : MonoBehaviour {
                 tutrialManager.SetActive(false);
             Time.timeScale = 1;
             // Challenge mode skips the tutorial, so play starts at once.
-            isOverSCript.IsStart = true;
+            collisionScript.IsStart = true;
         }
     }
 
@@ -91,16 +91,16 @@ public class CreatBg : MonoBehaviour {
             counter = randomVal;
             Debug.LogError("Counter Value:" + counter);
             // levelType must have at least 6 entries, since the index ranges over 0 to 5.
-            GameObject IN = Instantiate(levelType[counter], currentLevel.position + new Vector3(0, 198, 0), currentLevel.rotation);
+            GameObject segment = Instantiate(levelType[counter], currentLevel.position + new Vector3(0, 198, 0), currentLevel.rotation);
             LastLevel = currentLevel;
-            currentLevel = IN.transform;
+            currentLevel = segment.transform;
             count++;
             if (IsBg) {
                 // BgCount is incremented before use, so bgs needs an entry at every index it
                 // reaches before the reset at count 28.
-                GameObject IN1 = Instantiate(bgs[BgCount += 1], currentBg.position + new Vector3(0, 1192.315f, 0), currentBg.rotation);
+                GameObject background = Instantiate(bgs[BgCount += 1], currentBg.position + new Vector3(0, 1192.315f, 0), currentBg.rotation);
                 lastBg = currentBg;
-                currentBg = IN1.transform;
+                currentBg = background.transform;
             }
         }
         if (LastLevel != null) {
