@@ -102,10 +102,10 @@ public class LevelSelect : MonoBehaviour
         }
     }
 
-    IEnumerator LevelStart(int x)
+    IEnumerator LevelStart(int level)
     {
         // Level n loads build index n + 2; any value outside 1 to 10 loads nothing.
-        switch (x)
+        switch (level)
         {
             case 1:
                 async = Application.LoadLevelAsync(3);
