@@ -14,16 +14,16 @@ namespace Unity.IO.Compression {
         /// still writes an empty block.
         /// </summary>
         public void GetBlock(DeflateInput input, OutputBuffer output, bool isFinal) {
-            int num = 0;
+            int count = 0;
             if (input != null) {
                 // Room for data is what the buffer can hold after the five-byte header and any
                 // pending bits.
-                num = output.FreeBytes - PaddingSize - output.BitsInBuffer;
-                num = Math.Min(input.Count, num);
+                count = output.FreeBytes - PaddingSize - output.BitsInBuffer;
+                count = Math.Min(input.Count, count);
                 // Caps the data at 65531 bytes (65536 minus 5), leaving room for the header within
                 // the 16-bit length.
-                if (num > MaxUncompressedBlockSize - PaddingSize) {
-                    num = MaxUncompressedBlockSize - PaddingSize;
+                if (count > MaxUncompressedBlockSize - PaddingSize) {
+                    count = MaxUncompressedBlockSize - PaddingSize;
                 }
             }
 
@@ -37,11 +37,11 @@ namespace Unity.IO.Compression {
             output.FlushBits();
 
             // sets len, nlen
-            WriteLenNLen((ushort)num, output);
+            WriteLenNLen((ushort)count, output);
 
-            if (input != null && num > 0) {
-                output.WriteBytes(input.Buffer, input.StartIndex, num);
-                input.ConsumeBytes(num);
+            if (input != null && count > 0) {
+                output.WriteBytes(input.Buffer, input.StartIndex, count);
+                input.ConsumeBytes(count);
             }
         }
 
