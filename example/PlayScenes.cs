@@ -68,7 +68,7 @@ public static partial class Scenes
         bg.LevelsFantasy = Set("Fantasy");
         // BgCount is raised before each use, from 1 to 5 once the cycle repeats.
         bg.bgs = new GameObject[6];
-        for (int i = 0; i < 6; i++) { int k = i; bg.bgs[k] = Engine.Prefab(() => Background("Bg" + k)); }
+        for (int i = 0; i < 6; i++) bg.bgs[i] = Engine.Prefab(() => Background("Bg" + i));
         // At 15 units a second the first segment passes -50 after about 3.3 s.
         bg.currentLevel = Segment("Segment").transform;
         bg.currentBg = Background("Bg").transform;
@@ -100,7 +100,7 @@ public static partial class Scenes
     static GameObject[] Set(string kind)
     {
         var set = new GameObject[6];
-        for (int i = 0; i < 6; i++) { int k = i + 1; set[i] = Engine.Prefab(() => Segment(kind + k)); }
+        for (int i = 0; i < 6; i++) set[i] = Engine.Prefab(() => Segment(kind + (i + 1)));
         return set;
     }
 
