@@ -59,30 +59,30 @@ public static class Host
     /// <summary>Runs one command line, then a frame.</summary>
     public static void Run(string line)
     {
-        var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || ended) return;
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || ended) return;
         Seen();
         try
         {
-            switch (w[0])
+            switch (words[0])
             {
                 case "wait":
-                    Frames(Number(w[1]));
+                    Frames(Number(words[1]));
                     break;
                 case "look":
                     Look();
                     break;
                 case "key":
-                    Input.down.Add(w[1]);
-                    Input.pressed.Add(w[1]);
+                    Input.down.Add(words[1]);
+                    Input.pressed.Add(words[1]);
                     Engine.Frame();
                     Input.pressed.Clear();
-                    if (w.Length > 2) Frames(Number(w[2]));
+                    if (words.Length > 2) Frames(Number(words[2]));
                     Input.down.Clear();
                     break;
                 case "pause":
                 case "resume":
-                    Engine.Broadcast("OnApplicationPause", w[0] == "pause");
+                    Engine.Broadcast("OnApplicationPause", words[0] == "pause");
                     Engine.Frame();
                     break;
                 case "quit":
@@ -90,9 +90,9 @@ public static class Host
                     break;
                 case "collide":
                 case "trigger":
-                    var a = Find(w[1]);
-                    var b = Find(w[2]);
-                    if (w[0] == "collide")
+                    var a = Find(words[1]);
+                    var b = Find(words[2]);
+                    if (words[0] == "collide")
                     {
                         a.SendMessage("OnCollisionEnter2D", new Collision2D(b.GetComponent<Collider2D>()));
                         b.SendMessage("OnCollisionEnter2D", new Collision2D(a.GetComponent<Collider2D>()));
@@ -105,10 +105,10 @@ public static class Host
                     Engine.Frame();
                     break;
                 case "drag":
-                    Drag(Find(w[1]), new Vector3(Number(w[2]), Number(w[3])), w.Length > 4 ? Number(w[4]) : 0);
+                    Drag(Find(words[1]), new Vector3(Number(words[2]), Number(words[3])), words.Length > 4 ? Number(words[4]) : 0);
                     break;
                 default:
-                    Tap(w[0], w.Length > 1 ? string.Join(" ", w.Skip(1)) : null);
+                    Tap(words[0], words.Length > 1 ? string.Join(" ", words.Skip(1)) : null);
                     Engine.Frame();
                     break;
             }
