@@ -8,8 +8,8 @@ using static Host;
 
 public class PlayTests
 {
-    static T C<T>(string name) => Get(name).GetComponent<T>();
-    static int Score => int.Parse(C<Text>("ScoreText").text);
+    static T GetComponent<T>(string name) => Get(name).GetComponent<T>();
+    static int Score => int.Parse(GetComponent<Text>("ScoreText").text);
     static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
     /// <summary>Free play from the menu by an install that has seen the tutorial.</summary>
@@ -34,17 +34,17 @@ public class PlayTests
         Preferences.Instance.Coins = 50;
         Session.Run("StoreManager.btnShap 2", "StoreManager.btnGuard 3", "StoreManager.btnSelectedShap 2", "StoreManager.btnSelectedGuard 3",
             "StoreManager.HomeBtnClick", "MainMenu.PlayBtn", "wait 1");
-        var b = C<CheckBallonCollision>("Ballon");
-        Assert.Equal("Shape2", C<SpriteRenderer>("Ballon").sprite.name);
-        Assert.Equal("Guard3", C<SpriteRenderer>("Guard").sprite.name);
+        var b = GetComponent<CheckBallonCollision>("Ballon");
+        Assert.Equal("Shape2", GetComponent<SpriteRenderer>("Ballon").sprite.name);
+        Assert.Equal("Guard3", GetComponent<SpriteRenderer>("Guard").sprite.name);
         Assert.Equal((4f, 4.2f), (b.colliderMain.radius, b.colliderEffector.radius));
         Assert.InRange(Score, 50, 62);
-        var bg = C<CreatBg>("CreatBg");
+        var bg = GetComponent<CreatBg>("CreatBg");
         Session.Run("wait 2.5");
         Assert.Equal(198, bg.currentLevel.position.y - bg.LastLevel.position.y, 0);
         Assert.InRange(bg.LastLevel.position.y, -53, -50);
         Session.Run("wait 5.8");
-        Assert.NotNull((object)bg.LastLevel);
+        Assert.NotNull(bg.LastLevel);
         Session.Run("wait 0.1");
         Assert.True(bg.LastLevel == null);
         var sets = new List<string>();
@@ -66,7 +66,7 @@ public class PlayTests
     {
         string run = Level(1, 1, 5);
         Assert.Equal("Level1", Scene);
-        var bg = C<CreatBg>("CreatBg");
+        var bg = GetComponent<CreatBg>("CreatBg");
         Assert.StartsWith("Fantasy", bg.currentLevel.name);
         Assert.DoesNotContain("Complete GamePlay:ChallangeMode", run);
         run = Session.Run("wait 12");
@@ -95,15 +95,15 @@ public class PlayTests
         Get("Guard").transform.position = new Vector3(4, -2, 0);
         Session.Run("wait 0.01", "collide Guard MovingHurdle", "collide Guard BlastPiece1", "collide Guard CoinsUp",
             "collide HurdleCollionScript SpinHurdle", "collide DestroyObjectSxriptForAll Hurdle", "trigger DropingScript Ballon", "key Jump");
-        Assert.Null(C<ObjectMovingItween>("MovingHurdles"));
-        Assert.Null(C<iTween>("MovingHurdles"));
-        Assert.Equal(1, C<Rigidbody2D>("MovingHurdle").gravityScale);
-        Assert.Equal(30, C<Rigidbody2D>("MovingHurdle").velocity.x, 0.01);
+        Assert.Null(GetComponent<ObjectMovingItween>("MovingHurdles"));
+        Assert.Null(GetComponent<iTween>("MovingHurdles"));
+        Assert.Equal(1, GetComponent<Rigidbody2D>("MovingHurdle").gravityScale);
+        Assert.Equal(30, GetComponent<Rigidbody2D>("MovingHurdle").velocity.x, 0.01);
         Assert.True(Get("BlastEffect").activeSelf);
-        Assert.Equal(1, C<Rigidbody2D>("SpinHurdle").gravityScale);
+        Assert.Equal(1, GetComponent<Rigidbody2D>("SpinHurdle").gravityScale);
         Assert.Null(Get("Hurdle"));
         Assert.Null(Get("CoinsUp"));
-        Assert.Equal((10f, 1f), (C<Rigidbody2D>("Rock").velocity.x, C<Rigidbody2D>("Rock").gravityScale));
+        Assert.Equal((10f, 1f), (GetComponent<Rigidbody2D>("Rock").velocity.x, GetComponent<Rigidbody2D>("Rock").gravityScale));
         var rock = Get("Rock");
         Assert.NotEqual(Vector3.zero, Get("Main Camera").transform.localPosition);
         Assert.Equal(0, Preferences.Instance.Coins);
@@ -129,8 +129,8 @@ public class PlayTests
         Preferences.Instance.Coins = 20;
         Session.Run("collide Ballon Hurdle");
         int score = Score;
-        Assert.Equal((0.5f, false, false, true), (Time.timeScale, C<SpriteRenderer>("Ballon").enabled, Get("Guard").activeSelf, Get("BallonBurst").activeSelf));
-        Assert.Equal((score.ToString(), "20"), (C<Text>("FinalScore").text, C<Text>("FinalDiamond").text));
+        Assert.Equal((0.5f, false, false, true), (Time.timeScale, GetComponent<SpriteRenderer>("Ballon").enabled, Get("Guard").activeSelf, Get("BallonBurst").activeSelf));
+        Assert.Equal((score.ToString(), "20"), (GetComponent<Text>("FinalScore").text, GetComponent<Text>("FinalDiamond").text));
         Session.Run("wait 2.1");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Get("GameOver").activeSelf && Get("ContinueBtn").activeSelf && Get("StoreTutorial").activeSelf);
@@ -157,7 +157,7 @@ public class PlayTests
     {
         Play("collide Ballon Hurdle", "wait 3", "Ballon.ShowREwardVideo");
         Assert.False(Get("GameOver").activeSelf || Get("ReviveCollider").activeSelf || Get("ContinueBtn").activeSelf);
-        Assert.True(Get("Guard").activeSelf && C<SpriteRenderer>("Ballon").enabled && C<CircleCollider2D>("Ballon").enabled);
+        Assert.True(Get("Guard").activeSelf && GetComponent<SpriteRenderer>("Ballon").enabled && GetComponent<CircleCollider2D>("Ballon").enabled);
         int score = Score;
         Session.Run("wait 1");
         Assert.Equal(score + 60, Score);
@@ -171,11 +171,11 @@ public class PlayTests
         Assert.Equal(0.1f, Time.timeScale);
         Session.Run("CreatBg.DisableHelp HelpPanel", "drag Guard 5 0 2.5");
         Assert.False(Get("HelpPanel").activeSelf);
-        Assert.Equal(("Knock the hurdles away", 0.1f), (C<Text>("ExpText").text, Time.timeScale));
+        Assert.Equal(("Knock the hurdles away", 0.1f), (GetComponent<Text>("ExpText").text, Time.timeScale));
         Session.Run("collide Guard Hurdle", "collide Guard SpinHurdle");
-        Assert.Equal("Knock the hurdles away", C<Text>("ExpText").text);
+        Assert.Equal("Knock the hurdles away", GetComponent<Text>("ExpText").text);
         Session.Run("collide Guard MovingHurdle", "wait 0.5");
-        Assert.Equal(("You are now good to go!", 0.4f, 0), (C<Text>("ExpText").text, Time.timeScale, Score));
+        Assert.Equal(("You are now good to go!", 0.4f, 0), (GetComponent<Text>("ExpText").text, Time.timeScale, Score));
         Session.Run("wait 1");
         int score = Score;
         Session.Run("wait 1");
@@ -217,6 +217,6 @@ public class PlayTests
     {
         Play("collide Ballon Hurdle", "wait 3", "Ballon.ShowREwardVideo", "collide Ballon SpinHurdle", "wait 12");
         Assert.Equal("FreeMode", Scene);
-        Assert.True(C<Image>("CountRing").fillAmount >= 1 && Get("GameOver").activeSelf);
+        Assert.True(GetComponent<Image>("CountRing").fillAmount >= 1 && Get("GameOver").activeSelf);
     }
 }
